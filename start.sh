@@ -32,7 +32,6 @@ http {
   }
 }
 CONF
-export MONO_IOMAP=all
 nohup fastcgi-mono-server4 /applications=/:$web/ /socket=tcp:127.0.0.1:9000 > $run/mono.log 2>&1 &
 echo $! > $run/mono.pid
 nginx -c $run/nginx.conf

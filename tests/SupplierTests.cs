@@ -59,6 +59,26 @@ public class SupplierTests
     }
 
     [Fact]
+    public void OpeningASupplierAgainShowsTheFirstPageOfProductsAndServices()
+    {
+        var site = new Site();
+        site.Open("_Suppliers/Supplier.aspx?id=2");
+        site.Click("lbNext");
+        Assert.Contains("<h3>Beam 13</h3>", site.Click("lbNext"));
+        string html = site.Open("_Suppliers/Supplier.aspx?id=2");
+        Assert.Contains("Page 1 of 3", html);
+        Assert.Contains("<h3>Beam 01</h3>", html);
+        Assert.True(Disabled(html, "lbPrev"));
+        Assert.Contains("Page 2 of 3", site.Click("lbNext"));
+        Assert.Contains("<h3>Pepper</h3>", site.Open("_Suppliers/Supplier.aspx?id=3"));
+        site.Open("_Suppliers/Supplier.aspx?id=1&Ser=S");
+        site.Click("lbNext2");
+        html = site.Open("_Suppliers/Supplier.aspx?id=1&Ser=S");
+        Assert.Contains("Page 1 of 2", html);
+        Assert.Contains("<h3>Delivery 01</h3>", html);
+    }
+
+    [Fact]
     public void TheServicesTabShowsTheServices()
     {
         var site = new Site();

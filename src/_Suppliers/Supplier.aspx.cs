@@ -85,9 +85,9 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
             if (pds.Count != 0)
             {
                 pds.PageSize = 6;
-                // The page index is kept in the session, not per supplier, so it carries over when
-                // another supplier page is opened in the same session.
-                if (Session["currentPage"] == null) { Session["currentPage"] = 0; }
+                // The page index is kept in the session and starts again at the first page on a first
+                // load, before the rows are bound.
+                if (Session["currentPage"] == null || firstLoad) { Session["currentPage"] = 0; }
                 pds.CurrentPageIndex = (int)Session["currentPage"];
                 rptProducts.DataSource = pds;
                 rptProducts.DataBind();
@@ -98,12 +98,6 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
                 lbNext.Enabled = !pds.IsLastPage;
                 lbPrev.Enabled = !pds.IsFirstPage;
 
-                // This reset happens after DataBind, so it changes only the page number shown in
-                // the label, not the rows already bound.
-                if (firstLoad)
-                {
-                    pds.CurrentPageIndex = 0;
-                }
                 int pageView;
 
                 pageView = pds.CurrentPageIndex + 1;
@@ -126,18 +120,13 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
             if (pds2.Count != 0)
             {
                 pds2.PageSize = 6;
-                if (Session["currentPage2"] == null) { Session["currentPage2"] = 0; }
+                if (Session["currentPage2"] == null || firstLoad) { Session["currentPage2"] = 0; }
                 pds2.CurrentPageIndex = (int)Session["currentPage2"];
                 rptServices.DataSource = pds2;
                 rptServices.DataBind();
 
                 lbNext2.Enabled = !pds2.IsLastPage;
                 lbPrev2.Enabled = !pds2.IsFirstPage;
-
-                if (firstLoad)
-                {
-                    pds2.CurrentPageIndex = 0;
-                }
 
                 int pageView;
 

@@ -15,6 +15,7 @@ public class SupplierTests
         Assert.DoesNotContain("Hidden plank", html);
         Assert.Contains("Kiln dried pine plan...", html);
         Assert.Contains("R 120", html);
+        Assert.Contains("src=\"../uploads/1/plank.png\"", html);
         Assert.Single(Regex.Matches(html, "Special: R 100"));
         Assert.Contains("Telephone: 021 555 0101", html);
         Assert.Contains("sales@capetimber.example", html);

@@ -129,7 +129,7 @@ public partial class _Suppliers_SupplierSearch : System.Web.UI.Page
     private string GetRealPath(string uploadPath)
     {
         string uploadURL = System.Configuration.ConfigurationSettings.AppSettings["uploadURL"];
-        string webRoot = System.Configuration.ConfigurationSettings.AppSettings["uploadRoot"];
+        string webRoot = System.Configuration.ConfigurationSettings.AppSettings["uploadURL"];
         return uploadPath.Replace(uploadURL, webRoot);
     }
 }

@@ -52,9 +52,9 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
         if (Request.QueryString["id"] != null)
         { ((page_Internet)this.Master).UpdateContact(int.Parse(Request.QueryString["id"])); 
             // int.Parse throws if the id query value is not a whole number.
-            LegalEntityCollection leegalEntityCollection = new LegalEntityCollection().Where(LegalEntity.Columns.LegalEntityId, int.Parse(Request.QueryString["id"])).Load();
-            DataTable dtUserQuestions = leegalEntityCollection.ToDataTable();
-             rptSupplier.DataSource = dtUserQuestions;
+            LegalEntityCollection legalEntityCollection = new LegalEntityCollection().Where(LegalEntity.Columns.LegalEntityId, int.Parse(Request.QueryString["id"])).Load();
+            DataTable supplierTable = legalEntityCollection.ToDataTable();
+             rptSupplier.DataSource = supplierTable;
             rptSupplier.DataBind();
             Query ItemQuery = new Query(StockItem.Schema);
 
@@ -374,14 +374,14 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
 
     protected void imgbtnPhotoS_Click(object sender, EventArgs e)
     {
-        string itemid = Session["serviceid"].ToString();
-        Response.Redirect("~/_Services/Service.aspx?ID=" + itemid);
+        string serviceId = Session["serviceid"].ToString();
+        Response.Redirect("~/_Services/Service.aspx?ID=" + serviceId);
     }
     protected void rptSupplier_ItemDataBound(object sender, RepeaterItemEventArgs e)
     {
         Literal litLegalEntityId = e.Item.FindControl("litLegalEntityId") as Literal;
         LegalEntity legalEntity = new LegalEntity(litLegalEntityId.Text);
-        string connectweb = System.Configuration.ConfigurationSettings.AppSettings["webdns"];
+        string webdns = System.Configuration.ConfigurationSettings.AppSettings["webdns"];
         string legalEntityPath = legalEntity.LogoPath;
 
         if (legalEntityPath != null)
@@ -389,11 +389,11 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
             // Same logo path conversion and sizing as on the search page: the webdns prefix is cut
             // off, the longer side is limited to 97 pixels, and the image is disposed to release
             // the file.
-            string legalEntityPath2 = "~/" + legalEntityPath.Substring(connectweb.Length);
+            string legalEntityPath2 = "~/" + legalEntityPath.Substring(webdns.Length);
             string filepath = Server.MapPath(legalEntityPath2);
-            string connect5 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
-            string connect6 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
-            filepath = filepath.Replace(connect5, connect6);
+            string connect1 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
+            string connect2 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
+            filepath = filepath.Replace(connect1, connect2);
 
             if (System.IO.File.Exists(filepath))
             {
@@ -493,9 +493,9 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
             uploadRoot = uploadRoot + photo.ItemId + "\\";
             string strPath = Server.MapPath(uploadRoot);
             strPath += photo.Filename;
-            string connect5 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
-            string connect6 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
-            strPath = strPath.Replace(connect5, connect6);
+            string connect1 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
+            string connect2 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
+            strPath = strPath.Replace(connect1, connect2);
           
             if (!System.IO.File.Exists(strPath))
             {
@@ -562,9 +562,9 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
             uploadRoot = uploadRoot + photo.ServiceId + "\\";
             string strPath = Server.MapPath(uploadRoot);
             strPath += photo.Filename;
-            string connect5 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
-            string connect6 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
-            strPath = strPath.Replace(connect5, connect6);
+            string connect1 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
+            string connect2 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
+            strPath = strPath.Replace(connect1, connect2);
 
             if (!System.IO.File.Exists(strPath))
             {

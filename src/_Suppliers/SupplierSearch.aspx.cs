@@ -32,19 +32,19 @@ public partial class _Suppliers_SupplierSearch : System.Web.UI.Page
   
     protected void btnSupplierSearch_Click(object sender, EventArgs e)
     {
-        string firstName = txtSupplierName.Text;
+        string supplierName = txtSupplierName.Text;
         this.pnlSupplierSearchMain.Visible = false;
         this.pnlSupplierResults.Visible = true;
 
          SubSonic.Query q = new SubSonic.Query(LegalEntity.Schema);
     
 
-        if (firstName != "" && firstName != null)
+        if (supplierName != "" && supplierName != null)
         {
 
             // Wrapping the typed text in % on both sides makes Like match the name anywhere, not
             // only at the start.
-            q.AND(LegalEntity.Columns.Name, SubSonic.Comparison.Like, "%" + firstName + "%");
+            q.AND(LegalEntity.Columns.Name, SubSonic.Comparison.Like, "%" + supplierName + "%");
         }
 
         // With an empty search box no condition has been added, so a LegalEntityId greater than
@@ -55,9 +55,9 @@ public partial class _Suppliers_SupplierSearch : System.Web.UI.Page
         }
 
         LegalEntityController lec = new LegalEntityController();
-        LegalEntityCollection lucs = lec.FetchByQuery(q);
+        LegalEntityCollection legalEntityCollection = lec.FetchByQuery(q);
 
-        DataTable dt = lucs.ToDataTable();
+        DataTable dt = legalEntityCollection.ToDataTable();
         rptSupplier.DataSource = dt;
         rptSupplier.DataBind();
     }
@@ -66,17 +66,17 @@ public partial class _Suppliers_SupplierSearch : System.Web.UI.Page
     {
         Literal litLegalEntityId = e.Item.FindControl("litLegalEntityId") as Literal;
        LegalEntity legalEntity = new LegalEntity(litLegalEntityId.Text);
-        string connect1 = System.Configuration.ConfigurationSettings.AppSettings["webdns"];
+        string webdns = System.Configuration.ConfigurationSettings.AppSettings["webdns"];
         string legalEntityPath = legalEntity.LogoPath;
         if (legalEntityPath!=null)
         {
-            string legalEntityPath2 = "~/" + legalEntityPath.Substring(connect1.Length);
+            string legalEntityPath2 = "~/" + legalEntityPath.Substring(webdns.Length);
             string filepath = Server.MapPath(legalEntityPath2);
-            string connect5 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
-            string connect6 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
+            string connect1 = System.Configuration.ConfigurationSettings.AppSettings["Connect1"];
+            string connect2 = System.Configuration.ConfigurationSettings.AppSettings["Connect2"];
             // The physical path is rewritten by swapping the Connect1 text for Connect2 before the
             // file check.
-            filepath = filepath.Replace(connect5, connect6);
+            filepath = filepath.Replace(connect1, connect2);
 
             // Without a file on disk the blank image is shown and no alternate text is set.
             if (System.IO.File.Exists(filepath))

@@ -41,12 +41,8 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
 
         }
 
-        bool firstLoad = true;           
-        {
-
-            // Convert.ToBoolean returns false when Session["first"] is null.
-            firstLoad = Convert.ToBoolean(Session["first"]);
-        }
+        // Convert.ToBoolean returns false when Session["first"] is null.
+        bool firstLoad = Convert.ToBoolean(Session["first"]);
         
         // Without an id query value nothing on the page is bound.
         if (Request.QueryString["id"] != null)
@@ -98,10 +94,7 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
                 lbNext.Enabled = !pds.IsLastPage;
                 lbPrev.Enabled = !pds.IsFirstPage;
 
-                int pageView;
-
-                pageView = pds.CurrentPageIndex + 1;
-                lblPage.Text = "Page " + pageView + " of " + pds.PageCount;
+                lblPage.Text = "Page " + (pds.CurrentPageIndex + 1) + " of " + pds.PageCount;
                 Session["first"] = false; 
             }
             else
@@ -128,10 +121,7 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
                 lbNext2.Enabled = !pds2.IsLastPage;
                 lbPrev2.Enabled = !pds2.IsFirstPage;
 
-                int pageView;
-
-                pageView = pds2.CurrentPageIndex + 1;
-                  lblPage2.Text = "Page " + pageView + " of " + pds2.PageCount;
+                  lblPage2.Text = "Page " + (pds2.CurrentPageIndex + 1) + " of " + pds2.PageCount;
                   Session["first"] = false;
             }
             else
@@ -177,10 +167,6 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
         // Every first GET marks the visit as a first load before binding.
         if (!IsPostBack)
         {
-            if (Session["first"] == null)
-            {
-                Session["first"] = false;
-            }
             Session["first"] = true;
 
             BindList();
@@ -215,8 +201,7 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
         if (e.CommandName == "addToCart")
         {
             string itemId = e.CommandArgument.ToString();
-            int ItemIdInt = int.Parse(itemId); 
-            StockItem item = new StockItem(ItemIdInt);
+            StockItem item = new StockItem(int.Parse(itemId));
 
             decimal price;
             // The special price applies only when it is above zero and today falls between
@@ -299,8 +284,7 @@ public partial class _Suppliers_Supplier : System.Web.UI.Page
         if (e.CommandName == "addToCart")
         {
             string serviceId = e.CommandArgument.ToString();
-            int serviceIdInt = int.Parse(serviceId);
-            Service service = new Service(serviceIdInt);
+            Service service = new Service(int.Parse(serviceId));
 
             decimal price;
             if ((service.SpecialPrice != null) && (service.SpecialPrice > 0) && (service.SpecialStart <= System.DateTime.Today) && (service.SpecialEnd >= System.DateTime.Today))

@@ -27,7 +27,7 @@ public partial class _Suppliers_SupplierSearch : System.Web.UI.Page
     {
         ImageButton btnLink = (ImageButton)sender;
 
-        Response.Redirect("~/_Suppliers/Supplier.aspx?id=" + btnLink.CommandArgument.ToString());
+        Response.Redirect("~/_Suppliers/Supplier.aspx?id=" + btnLink.CommandArgument);
     }
   
     protected void btnSupplierSearch_Click(object sender, EventArgs e)
